@@ -29,6 +29,10 @@ public class MenuChoose : MonoBehaviour {
 	/// plane stays at 0. This array needs at least as many entries as planes.
 	/// </summary>
 	private int[] planePrice = { 0, 0, 400, 1000, 2000 };
+	/// <summary>
+	/// Coins per pack, one entry for each buy button of the coin panel.
+	/// </summary>
+	private int[] coinPack = { 500, 1200, 3000 };
 	private float distanceBase, distance, distanceTarget;
 	private bool noAds;
 
@@ -318,20 +322,26 @@ public class MenuChoose : MonoBehaviour {
 
 	public void OnNoAdsClick(bool fromMoreCoin){
 		audioSource.PlayOneShot (sndButton, 1f);
+		if (doBuyNoAds ()) {
+			setNoAds ();
+		}
 	}
 
 	public void OnBuyCoinClick(int idx){
 		audioSource.PlayOneShot (sndButton, 1f);
+		if (doBuyCoin (idx)) {
+			addCoins (coinPack [idx]);
+		}
 	}
 
 	private bool doBuyNoAds(){
 		Debug.Log ("estou comprando NoAds");
-		return true;
+		return Billing.Purchase ("no_ads");
 	}
 
 	private bool doBuyCoin(int idx){
 		Debug.Log ("estou comprando item "+idx);
-		return true;
+		return Billing.Purchase ("coins_" + idx);
 	}
 
 	// *************************** Admob

@@ -302,6 +302,7 @@ namespace UnityEngine {
 			Input.Reset ();
 			Random.InitState (0);
 			Social.Reset ();
+			Billing.paid = false;
 			Time.time = 0f;
 			Screen.width = 1280;
 			Screen.height = 720;
