@@ -23,11 +23,14 @@ public class PlayServices : MonoBehaviour {
 		PlayGamesPlatform.Activate();
 	}
 
-	public void AuthenticateUser() {
-		// The login result is appended to txtDebug.
+	public void AuthenticateUser(System.Action onLogIn = null) {
+		// The login result is appended to txtDebug; onLogIn follows a successful login.
 		Social.localUser.Authenticate((bool success) => {
 			if (success){
 				txtDebug.text += "LogIn Sucessfull";
+				if (onLogIn != null) {
+					onLogIn();
+				}
 			} else {
 				txtDebug.text += "LogIn Error";
 			}
@@ -46,16 +49,18 @@ public class PlayServices : MonoBehaviour {
 	}
 	
 	public void ShowAchievementsUI() {
-		// Authentication is not awaited; the UI call follows at once.
+		// Not signed in, the UI waits for the login.
 		if (!Social.localUser.authenticated) {
-			AuthenticateUser();
+			AuthenticateUser(Social.ShowAchievementsUI);
+			return;
 		}
 		Social.ShowAchievementsUI();
 	}
 	
 	public void ShowLeaderboardUI() {
 		if (!Social.localUser.authenticated) {
-			AuthenticateUser();
+			AuthenticateUser(Social.ShowLeaderboardUI);
+			return;
 		}
 		Social.ShowLeaderboardUI();
 	}

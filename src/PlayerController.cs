@@ -230,12 +230,13 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public void setFuel(float distance){
-		// For example, a distance of 2600 gives 65 s. Smoke and pitch come back only when the
-		// result is positive.
+		// For example, a distance of 2600 gives 65 s. Smoke, pitch and volume come back only when
+		// the result is positive.
 		fuel = distance / 40f;
 		if (fuel > 0) {
 			emissionModule.rateOverTime = (heli) ? 0 : 14;
 			audioSource.pitch = audioPitch[planeId];
+			audioSource.volume = Config.PLANE_VOLUME;
 		}
 	}
 

@@ -272,6 +272,7 @@ namespace UnityEngine {
 
 		public static void Run(int steps){
 			for (int s = 0; s < steps; s++) {
+				Social.localUser.Answer ();
 				foreach (MonoBehaviour mb in active<MonoBehaviour> ()) {
 					if (!mb.started && live (mb)) {
 						mb.started = true;

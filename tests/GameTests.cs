@@ -119,6 +119,9 @@ public class GameTests : SceneTest {
 		Assert.False (plane.activeSelf);
 		Assert.True (game.finished);
 		Assert.Equal ("0", game.txtFuel.text);
+
+		plane.GetComponent<PlayerController> ().setFuel (80f);
+		Assert.Equal (Config.PLANE_VOLUME, plane.GetComponent<AudioSource> ().volume);
 	}
 
 	[Fact]

@@ -145,14 +145,20 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void SignInNeedsPlayGamesActivatedAndShowingSignsInFirst(){
+	public void SignInNeedsPlayGamesActivatedAndShowingWaitsForIt(){
 		Scenes.BuildChoose ();
 		PlayServices services = GameObject.Find ("Admob").GetComponent<PlayServices> ();
 		services.ShowAchievementsUI ();
+		Social.localUser.Answer ();
 		Assert.Equal ("LogIn Error", services.txtDebug.text);
+		Assert.Empty (Social.shown);
 
 		Host.Run (1);
-		Assert.Equal ("LogIn Sucessfull", services.txtDebug.text);
+		services.ShowLeaderboardUI ();
+		Assert.Empty (Social.shown);
+		Host.Run (1);
+		Assert.StartsWith ("LogIn Sucessfull", services.txtDebug.text);
 		Assert.True (Social.localUser.authenticated);
+		Assert.Equal (new[] { "scores" }, Social.shown);
 	}
 }
