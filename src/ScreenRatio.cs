@@ -9,18 +9,17 @@ public class ScreenRatio : MonoBehaviour {
     public float scaleMax = 1.15f;
     // Use this for initialization
     void Start () {
-        float num = (float)Screen.width / (float)Screen.height;
-        float num2 = num * (float)workHeight;
+        float ratio = (float)Screen.width / Screen.height;
         // Width scale against the reference, e.g. 1920x1080 gives 16/9*720/1280 = 1.0, 4:3 gives
         // 0.75, then clamped; only x is stretched.
-        float num3 = num2 / (float)workWidth;
-        if (num3 > scaleMax) {
-            num3 = scaleMax;
+        float scale = ratio * workHeight / workWidth;
+        if (scale > scaleMax) {
+            scale = scaleMax;
         }
-        if (num3 < scaleMin) {
-            num3 = scaleMin;
+        if (scale < scaleMin) {
+            scale = scaleMin;
         }
-        base.transform.localScale = new Vector3(num3, 1f, 1f);
+        transform.localScale = new Vector3(scale, 1f, 1f);
     }
 	
 	// Update is called once per frame
