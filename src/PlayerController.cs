@@ -205,8 +205,7 @@ public class PlayerController : MonoBehaviour {
 				}
 			}
 		}
-		int i = debug ? 2 : 1;
-		transform.position += transform.forward * Time.deltaTime * speed * i;
+		transform.position += transform.forward * Time.deltaTime * speed * (debug ? 2 : 1);
 
 		gameCtrl.audioListener.transform.position = transform.position;
 		gameCtrl.audioListener.transform.localRotation = transform.localRotation;
@@ -232,7 +231,7 @@ public class PlayerController : MonoBehaviour {
 	public void setFuel(float distance){
 		// For example, a distance of 2600 gives 65 s. Smoke, pitch and volume come back only when
 		// the result is positive.
-		fuel = distance / 40f;
+		fuel = distance / Config.PLAYER_SPEED;
 		if (fuel > 0) {
 			emissionModule.rateOverTime = (heli) ? 0 : 14;
 			audioSource.pitch = audioPitch[planeId];
