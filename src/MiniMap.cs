@@ -133,24 +133,24 @@ public class MiniMap {
 		pos *= convert2D_X;
 		pos.y = 0;
 
-		Vector3 trasn;
+		Vector3 edgePos;
 		if (pos.x < -halfW) {
 			// Scales the point onto the left edge along its direction; for example, pos.x of -1250
 			// gives a factor of 0.5.
 			float factor = -halfW / pos.x;
-			trasn = pos * factor;
-			if (trasn.z >= -halfH && trasn.z <= halfH) {
+			edgePos = pos * factor;
+			if (edgePos.z >= -halfH && edgePos.z <= halfH) {
 				currArrowAngle = -90;
-				return trasn;
+				return edgePos;
 			} else {
 				return checkY (obj);
 			}
 		} else if (pos.x > halfW) {
 			float factor = halfW / pos.x;
-			trasn = pos * factor;
-			if (trasn.z >= -halfH && trasn.z <= halfH) {
+			edgePos = pos * factor;
+			if (edgePos.z >= -halfH && edgePos.z <= halfH) {
 				currArrowAngle = 90;
-				return trasn;
+				return edgePos;
 			} else {
 				return checkY (obj);
 			}
@@ -164,20 +164,20 @@ public class MiniMap {
 		pos *= convert2D_Y;
 		pos.y = 0;
 
-		Vector3 trasn;
+		Vector3 edgePos;
 		if (pos.z < -halfH) {
 			float factor = -halfH / pos.z;
-			trasn = pos * factor;
-			if (trasn.x >= -halfW && trasn.x <= halfW) {
+			edgePos = pos * factor;
+			if (edgePos.x >= -halfW && edgePos.x <= halfW) {
 				currArrowAngle = 0;
-				return trasn;
+				return edgePos;
 			}
 		} else if (pos.z > halfH) {
 			float factor = halfH / pos.z;
-			trasn = pos * factor;
-			if (trasn.x >= -halfW && trasn.x <= halfW) {
+			edgePos = pos * factor;
+			if (edgePos.x >= -halfW && edgePos.x <= halfW) {
 				currArrowAngle = 180;
-				return trasn;
+				return edgePos;
 			}
 		}
 		pos.y = 1;
