@@ -157,7 +157,7 @@ public class MenuTests : SceneTest {
 		services.ShowLeaderboardUI ();
 		Assert.Empty (Social.shown);
 		Host.Run (1);
-		Assert.StartsWith ("LogIn Sucessfull", services.txtDebug.text);
+		Assert.Equal ("LogIn SucessfullLogIn Sucessfull", services.txtDebug.text);
 		Assert.True (Social.localUser.authenticated);
 		Assert.Equal (new[] { "scores" }, Social.shown);
 	}
